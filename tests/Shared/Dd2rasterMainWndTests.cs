@@ -10,7 +10,8 @@ using Xunit;
 
 namespace dd2rasterSimpleExample.Tests
 {
-    // The output paths carry slashes, which MainWnd turns into backslashes: run under MONO_IOMAP=all.
+    // Parts 001 and 002 each build these tests against their own MainWnd. The output paths carry
+    // slashes, which MainWnd turns into backslashes: run under MONO_IOMAP=all.
     public class MainWndTests : IDisposable
     {
         readonly MainWnd window = new MainWnd();
@@ -30,11 +31,13 @@ namespace dd2rasterSimpleExample.Tests
 
         T Get<T>(string field) => Dialogs.Get<T>(window, field);
 
-        string Convert(string source, string destination, int format, params Action<Form>[] answers)
+        int Format(string name) => Get<ComboBox>("cbOutputType").Items.Cast<object>().ToList().FindIndex(item => item.ToString().StartsWith(name));
+
+        string Convert(string source, string destination, string format, params Action<Form>[] answers)
         {
             Get<TextBox>("txtInput").Text = source;
             Get<TextBox>("txtOutput").Text = destination;
-            Get<ComboBox>("cbOutputType").SelectedIndex = format;
+            Get<ComboBox>("cbOutputType").SelectedIndex = Format(format);
             return Dialogs.Click(Get<Button>("btnGO"), answers.Length > 0 ? answers : new[] { Dialogs.Close }).Single();
         }
 
@@ -58,8 +61,8 @@ namespace dd2rasterSimpleExample.Tests
         [Fact]
         public void ConvertsToOneFileInEachSingleCallFormat()
         {
-            var formats = new[] { (0, ".bmp", "BM"), (1, ".jpg", "\xFF\xD8"), (2, ".png", "\x89PNG"), (3, ".emf", "\x89PNG"), (6, ".dwg", "0\nSECTION") };
-            foreach (var (format, extension, head) in formats)
+            var formats = new[] { ("BMP", ".bmp", "BM"), ("JPEG", ".jpg", "\xFF\xD8"), ("PNG", ".png", "\x89PNG"), ("EMF", ".emf", "\x89PNG"), ("DWG", ".dwg", "0\nSECTION") };
+            foreach (var (format, extension, head) in formats.Where(f => Format(f.Item1) >= 0))
             {
                 string summary = Convert(threeLayouts, Path.Combine(dir, "plan.dxf"), format);
                 Assert.Equal("Conversion sumary...: Loading...\r\nVectorization...\r\nRasterization...\r\n", summary);
@@ -74,10 +77,10 @@ namespace dd2rasterSimpleExample.Tests
             string oneLayout = Path.Combine(dir, "one.dxf");
             File.WriteAllText(oneLayout, "0\nSECTION\n2\nENTITIES\n0\nENDSEC\n0\nEOF\n");
 
-            Assert.Contains("Rasterization...\r\nVectorization...", Convert(threeLayouts, Path.Combine(dir, "three"), 4));
-            Convert(oneLayout, Path.Combine(dir, "one"), 4);
-            Convert(threeLayouts, Path.Combine(dir, "three"), 5);
-            Convert(oneLayout, Path.Combine(dir, "one"), 5);
+            Assert.Contains("Rasterization...\r\nVectorization...", Convert(threeLayouts, Path.Combine(dir, "three"), "PDF"));
+            Convert(oneLayout, Path.Combine(dir, "one"), "PDF");
+            Convert(threeLayouts, Path.Combine(dir, "three"), "TIFF");
+            Convert(oneLayout, Path.Combine(dir, "one"), "TIFF");
 
             Func<string, int> pdfPages = file => File.ReadAllText(file).Split(new[] { "/Type /Page " }, StringSplitOptions.None).Length - 1;
             Assert.Equal(3, pdfPages(Path.Combine(dir, "three.pdf")));
@@ -93,9 +96,9 @@ namespace dd2rasterSimpleExample.Tests
         [Fact]
         public void ReportsMissingNamesAndAnInputThatCannotBeOpened()
         {
-            Assert.Equal("Error occured...: Input file name is not specified.", Convert("", Path.Combine(dir, "plan"), 0));
-            Assert.Equal("Error occured...: Output file name is not specified.", Convert(threeLayouts, "", 0));
-            Assert.Contains("Loading...\r\n\tCan not open intput file\r\n", Convert(Path.Combine(dir, "missing.dxf"), Path.Combine(dir, "plan"), 0));
+            Assert.Equal("Error occured...: Input file name is not specified.", Convert("", Path.Combine(dir, "plan"), "BMP"));
+            Assert.Equal("Error occured...: Output file name is not specified.", Convert(threeLayouts, "", "BMP"));
+            Assert.Contains("Loading...\r\n\tCan not open intput file\r\n", Convert(Path.Combine(dir, "missing.dxf"), Path.Combine(dir, "plan"), "BMP"));
             Assert.False(File.Exists(Path.Combine(dir, "plan.bmp")));
         }
     }
