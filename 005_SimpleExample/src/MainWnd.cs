@@ -39,20 +39,20 @@ namespace SimpleExample
 
 			// Items appear in the list in this order, and the combo box shows each item's
 			// ToString, which is the label given here.
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR9, "R.9"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR10, "R.10"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR11, "R.11"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR12, "R.12"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR13, "R.13"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR14, "R.14"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR2000, "R.2000"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR2002, "R.2002"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR2004, "R.2004"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR2005, "R.2005"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR2006, "R.2006"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR2007, "R.2007"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR2010, "R.2010"));
-			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.eR2013, "R.2013"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R9, "R.9"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R10, "R.10"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R11, "R.11"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R12, "R.12"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R13, "R.13"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R14, "R.14"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R2000, "R.2000"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R2002, "R.2002"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R2004, "R.2004"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R2005, "R.2005"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R2006, "R.2006"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R2007, "R.2007"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R2010, "R.2010"));
+			m_cbVersion.Items.Add(new VersionInfo(DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputVersion.outputVersion_R2013, "R.2013"));
 
 			// Preselects the first entry, R.9, so that a version is chosen before the user touches
 			// the list.
@@ -294,17 +294,17 @@ namespace SimpleExample
 			// returns without showing the save dialog.
 			if (m_rbDWG.Checked != false)
 			{
-				nOutFormat = DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputFormat.eOutFormatDWG;
+				nOutFormat = DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputFormat.outputFormat_DWG;
 				saveFileDialog.DefaultExt = "dwg";
 			}
 			else if (m_rbDXF.Checked != false)
 			{
-				nOutFormat = DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputFormat.eOutFormatDXF;
+				nOutFormat = DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputFormat.outputFormat_DXF;
 				saveFileDialog.DefaultExt = "dxf";
 			}
 			else if (m_rbDXB.Checked != false)
 			{
-				nOutFormat = DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputFormat.eOutFormatDXB;
+				nOutFormat = DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputFormat.outputFormat_BDXF;
 				saveFileDialog.DefaultExt = "dxf";
 			}
 			else
@@ -353,6 +353,8 @@ namespace SimpleExample
 				DwgExpressNET.DwgExpress.Instance.Initialize();				
 				// Register cancel event handler.
 				DwgExpressNET.DwgExpress.Instance.AbortHandler += new DwgExpressNET.AbortDelegate(this.IsCancelClicked);
+				// Register error event handler.
+				DwgExpressNET.DwgExpress.Instance.ErrorHandler += new DwgExpressNET.ErrorDelegate(this.MakeError);
 
 				// Unlock all available features
 				DwgExpressNET.DwgExpress.Instance.UnlockLibrary("");

@@ -39,7 +39,10 @@ namespace Tests
                         return;
                     seen.Add(form);
                     shown.Add(form.Text + ": " + Message(form));
-                    (pending.Count > 0 ? pending.Dequeue() : Answer(DialogResult.Cancel))(form);
+                    // Answered outside the tick: Mono's timer does not tick again until its handler
+                    // returns, and an answer may open a window of its own.
+                    Action<Form> answer = pending.Count > 0 ? pending.Dequeue() : Answer(DialogResult.Cancel);
+                    form.BeginInvoke(new Action(() => answer(form)));
                 };
                 timer.Start();
                 button.PerformClick();
