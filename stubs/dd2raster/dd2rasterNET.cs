@@ -106,7 +106,7 @@ namespace dd2raster
 		{
 			Render();
 			dd2rasterEnumMultiPageMode mode = param.Parameters.m_enumMultiPageMode;
-			if ((mode & dd2rasterEnumMultiPageMode.dd2rasterMultiPageModeBegin) != 0 || document == null)
+			if (mode == 0 || (mode & dd2rasterEnumMultiPageMode.dd2rasterMultiPageModeBegin) != 0 || document == null)
 				document = new List<Size>();
 			document.Add(PageSize(param.Parameters));
 			if (mode == 0 || (mode & dd2rasterEnumMultiPageMode.dd2rasterMultiPageModeEnd) != 0)
