@@ -340,10 +340,11 @@ namespace SimpleExample
 			string strToolType = String.Format("<outputType value=\"{0}\"/>", (int)nOutFormat);
 
 			// keepOutputVersion and keepOutputType are set to 0 here, and explicit outputVersion
-			// and outputType elements follow.
+			// and outputType elements follow before SETTINGS is closed.
 			strToolParams = @"<SETTINGS><keepOutputVersion value=""0"" /><keepOutputType value=""0"" />";
 			strToolParams += strToolVersion;
 			strToolParams += strToolType;
+			strToolParams += "</SETTINGS>";
 
 			// Any error from the library or the file ends in the catch and is reported by its
 			// message. CloseFile is skipped in that case, and only Finish in the finally still

@@ -147,8 +147,10 @@ int dwgeRunOutputToolByFileName(const uint16_t *toolFileName, const uint16_t *se
 
 	char *xml = utf8(settings);
 	int type = setting(xml, "outputType"), version = setting(xml, "outputVersion");
+	/* The settings are one SETTINGS element: XML whose root is left open is not read. */
+	int closed = strstr(xml, "</SETTINGS>") != NULL;
 	free(xml);
-	if (type < outputFormat_DXF || type > outputFormat_DWG || version < 1 || version > 14)
+	if (!closed || type < outputFormat_DXF || type > outputFormat_DWG || version < 1 || version > 14)
 		return fail(OUTPUT_DXF_DWG, eErrInvalidParam, settings);
 	if (on_abort && on_abort() != 0)
 		return fail(OUTPUT_DXF_DWG, eErrUserBreak, NULL);
