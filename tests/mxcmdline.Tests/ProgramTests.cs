@@ -73,12 +73,16 @@ namespace mxcmdline.Tests
         }
 
         [Fact]
-        public void ImportReportsAMissingSourceAndAMissingPartsFolder()
+        public void ImportReportsAMissingSourceAMissingPartsFolderAndAFailedCopy()
         {
             Assert.Contains("Source File Could Not Be Found", Run("--import", "missing.mx").Item2);
 
             File.WriteAllText(Path.Combine(dir, "part.mx"), "part data");
             Assert.Contains("Destination Could Not Be Found", Run("--import", "part.mx").Item2);
+
+            // A folder holds the file's name (Mono copies into a folder, so its inner one too): access is denied.
+            Directory.CreateDirectory(Path.Combine(dir, PartsFolder, "part.mx", "part.mx"));
+            Assert.Contains("File Could Not Be Copied", Run("--import", "part.mx").Item2);
         }
 
         [Fact]

@@ -30,10 +30,11 @@ namespace mxcmdline
             }
         }
 
-        private static void ProcessOptions(MxCMD.Options o)
+        private static int ProcessOptions(MxCMD.Options o)
         {
             opts = o;
-            // If the connection setup throws, nothing else runs, including the file import.
+            // If the connection setup throws, nothing else runs, including the file import, and
+            // the exit code is -3.
             try
             {
                 
@@ -46,7 +47,7 @@ namespace mxcmdline
             catch (Exception e)
             {
                 Console.WriteLine(e);
-                return;
+                return -3;
             }
              
             
@@ -81,7 +82,8 @@ namespace mxcmdline
                 }
                 catch (Exception ex)
                 {
-                    // Other copy errors show only in verbose mode.
+                    // Other copy errors are printed; verbose mode adds the details.
+                    Console.WriteLine("File Could Not Be Copied" + ex.Message);
                     Log(ex.ToString());
                     Log(ex.StackTrace);
                 }
@@ -118,6 +120,7 @@ namespace mxcmdline
                 Communicator.Send("runProgram");
                 Log("\n\n Call runProgram");
             }
+            return 0;
         }
 
         static int Main(string[] args)
@@ -142,8 +145,7 @@ namespace mxcmdline
                 return -1;
             }
 
-            ProcessOptions(((Parsed<MxCMD.Options>)result).Value);
-            return 0;
+            return ProcessOptions(((Parsed<MxCMD.Options>)result).Value);
         }
 
     }   
