@@ -589,6 +589,10 @@ namespace dd2raster_SimpleExample
 						// Calculate target size and adjust output size
 						dd2rasterNET.dd2rasterDetectSizeFromDrawing(ref param, 0, ref autoSizeInfo);
 
+						// The size is known, so the opened drawing is closed before the file is
+						// converted from its path.
+						dd2rasterNET.dd2rasterClose();
+
 						// Convert
 						dd2rasterNET.dd2rasterConvert(txtInput.Text, txtOutput.Text, param);
 					}

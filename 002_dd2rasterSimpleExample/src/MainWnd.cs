@@ -649,6 +649,9 @@ namespace dd2raster_SimpleExample
 							                                               0,		//nLayoutIndex
 							                                               ref sizeDetectInfo);
 
+						// destroy file handler before the file is converted from its path
+						dd2rasterNET.dd2rasterClose();
+
 						dd2rasterNET.dd2rasterConvert( txtInput.Text, txtOutput.Text, param);
 					}
 
