@@ -292,17 +292,17 @@ namespace SimpleExample
 
 			// The first checked radio button decides the format. With none checked, the method
 			// returns without showing the save dialog.
-			if (m_rbDWG.Checked != false)
+			if (m_rbDWG.Checked)
 			{
 				nOutFormat = DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputFormat.outputFormat_DWG;
 				saveFileDialog.DefaultExt = "dwg";
 			}
-			else if (m_rbDXF.Checked != false)
+			else if (m_rbDXF.Checked)
 			{
 				nOutFormat = DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputFormat.outputFormat_DXF;
 				saveFileDialog.DefaultExt = "dxf";
 			}
-			else if (m_rbDXB.Checked != false)
+			else if (m_rbDXB.Checked)
 			{
 				nOutFormat = DwgExpressNET.ToolsConstants.OutputDxfDwg.enumOutputFormat.outputFormat_BDXF;
 				saveFileDialog.DefaultExt = "dxf";
