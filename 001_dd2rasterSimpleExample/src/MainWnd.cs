@@ -209,11 +209,10 @@ namespace dd2raster_SimpleExample
 			param.Parameters.m_enumUnits = dd2rasterEnumSizeUnits.dd2rasterUnitsPixel;
 			param.Parameters.m_nTargetToMemory = 0;
 
-			object ot = cbOutputType.SelectedItem;
-			if (ot == null || ot as OutputFormatInfo == null)
+			OutputFormatInfo fmt = cbOutputType.SelectedItem as OutputFormatInfo;
+			if (fmt == null)
 				throw new Exception("Output file type is not specified");
 
-			OutputFormatInfo fmt = (OutputFormatInfo)ot;
 			param.Parameters.m_enumOutputFormat = fmt.outputFormat;
 			param.Parameters.m_enumColorMode = dd2rasterEnumColorMode.dd2rasterColorModeBlackWhite;
 			switch (fmt.outputFormat)
@@ -430,13 +429,11 @@ namespace dd2raster_SimpleExample
 				dd2rasterNET.dd2rasterSetDefaultParams(ref param);
 
 				// Set parameters
-				object ot = cbOutputType.SelectedItem;
-				// Also rejects an item that is not an OutputFormatInfo, so the cast below cannot
-				// fail.
-				if (ot == null || ot as OutputFormatInfo == null)
+				// An item that is not an OutputFormatInfo gives null too and is rejected.
+				OutputFormatInfo fmt = cbOutputType.SelectedItem as OutputFormatInfo;
+				if (fmt == null)
 					throw new Exception("Output file type is not specified");
 
-				OutputFormatInfo fmt = (OutputFormatInfo)ot;
 				param.Parameters.m_enumOutputFormat = fmt.outputFormat;
 				// Black and white for every format. Only TIFF replaces it with grayscale.
 				param.Parameters.m_enumColorMode = dd2rasterEnumColorMode.dd2rasterColorModeBlackWhite;
@@ -531,14 +528,9 @@ namespace dd2raster_SimpleExample
 								param.Parameters.m_enumMultiPageMode |= dd2rasterEnumMultiPageMode.dd2rasterMultiPageModeAppend;
 							}
 
-							unsafe
-							{
-								// hRet is declared outside the loop, so every layout receives the
-								// same address as its target handle.
-								int* p = &hRet; // file handles are 32-bit in Windows / indistinguishable from pointers using /clr
-								IntPtr pptr = new IntPtr(p); // evaluates to IntPtr(int* p)
-								param.Parameters.m_lpTargetHandle = pptr;
-							}
+							// hRet is declared outside the loop, so every layout receives the
+							// same address as its target handle.
+							param.Parameters.m_lpTargetHandle = new IntPtr(&hRet); // file handles are 32-bit in Windows / indistinguishable from pointers using /clr
 
 							// Calculate content extents and decide the orientation of paper to put this sheet there
 							dd2rasterAutoSizeDetectInfo autoSizeInfo = new dd2rasterAutoSizeDetectInfo();
