@@ -58,10 +58,9 @@ namespace mxcmdline
             {
                 try
                 {
-                    string tempString = Path.GetFileName(o.InputFile);
                     // Only the file name is kept, so the copy always lands directly in FilePathDir
                     // and overwrites an existing file of that name.
-                    var target = Path.Combine(FilePathDir, tempString); 
+                    var target = Path.Combine(FilePathDir, Path.GetFileName(o.InputFile)); 
 
                     if (!File.Exists(o.InputFile))
                         throw new FileNotFoundException();
