@@ -19,7 +19,7 @@ namespace MxCMD
         public string LoadPartFile { get; set; }
 
         [Option('t', "tell", HelpText = "Send message to logging In M3 --tell <Text to write>")]
-        public string TellMesge { get; set; }
+        public string TellMessage { get; set; }
         [Option('m', "message", HelpText = "Display Message in M3 --message <Text to write>")]
         public string UserMessage { get; set; }
         /// <summary>

@@ -102,9 +102,9 @@ namespace mxcmdline
                 Communicator.Send("message " + o.UserMessage);
                 Log("\n\n Call message");
             }
-            if (o.TellMesge != null)
+            if (o.TellMessage != null)
             {
-                Communicator.Send("tell " + o.TellMesge);
+                Communicator.Send("tell " + o.TellMessage);
                 Log("\n\n Call tell");
             }
             if (o.LoadFile != null)
