@@ -575,16 +575,16 @@ namespace dd2raster_SimpleExample
 
 					dd2rasterNET.dd2rasterOpen( txtInput.Text);
 
-					int		layoutCont = dd2rasterNET.dd2rasterGetLayoutCount();
+					int		layoutCount = dd2rasterNET.dd2rasterGetLayoutCount();
 					// A count of 0 or 1 takes the else branch, which sizes from layout 0 and
 					// converts the file in a single call.
-					if( layoutCont > 1)
+					if( layoutCount > 1)
 					{
 						// convert all layouts
 						int			indexOfLayout; 
 
 						// paging param ONLY Tiff and PDF supporting paging
-						for( indexOfLayout = 0; indexOfLayout < layoutCont; indexOfLayout++)
+						for( indexOfLayout = 0; indexOfLayout < layoutCount; indexOfLayout++)
 						{
 							// The mode is reset to None on every pass before OR-ing in one flag,
 							// so flags from earlier layouts never pile up. With 2 layouts the
@@ -594,7 +594,7 @@ namespace dd2raster_SimpleExample
 
 							if( indexOfLayout == 0)
 								param.Parameters.m_enumMultiPageMode |= dd2rasterEnumMultiPageMode.EnumMultiPageStart;
-							else if( indexOfLayout == layoutCont - 1)
+							else if( indexOfLayout == layoutCount - 1)
 								param.Parameters.m_enumMultiPageMode |= dd2rasterEnumMultiPageMode.EnumMultiPageEnd;
 							else 
 								param.Parameters.m_enumMultiPageMode |= dd2rasterEnumMultiPageMode.EnumMultiPageMiddle;
@@ -626,7 +626,7 @@ namespace dd2raster_SimpleExample
               dd2rasterNET.dd2rasterConvertLayout( txtOutput.Text,
               																			param,
         																						indexOfLayout,
-        																						layoutCont);
+        																						layoutCount);
 						}
 
 						// destroy file handler
